@@ -91,7 +91,7 @@ namespace IWB_Beta
             // leads callers to a search instead.
             try
             {
-                string pattern = @"^http(s)?://([\w-]+\.)+[\w-]+(/[\w- ./?%&=]*)?$";
+                string pattern = @"^http(s)?://([\w-]+\.)+[\w-]+(/[\w- ./?%&=+]*)?$";
                 return System.Text.RegularExpressions.Regex.IsMatch(str, pattern);
             }
             catch
