@@ -91,7 +91,7 @@ namespace IWB_Beta
             // leads callers to a search instead.
             try
             {
-                string pattern = @"^http(s)?://([\w-]+\.)+[\w-]+(/[\w- ./?%&=+]*)?$";
+                string pattern = @"^http(s)?://(([\w-]+\.)+[\w-]+|[\w-]+(?=[:/]))(:([1-5]?\d{1,4}|6[0-4]\d{3}|65[0-4]\d\d|655[0-2]\d|6553[0-5]))?(/[\w- ./?%&=+#~!*()':;,@$]*)?$";
                 return System.Text.RegularExpressions.Regex.IsMatch(str, pattern);
             }
             catch
@@ -108,9 +108,8 @@ namespace IWB_Beta
             {
                 List<string> suggestions = new List<string>();
 
-                // Suggestions carry the lowercased text, so choosing one later submits that
-                // lowercased form.
-                string t_t = sender.Text.ToLower();
+                // Suggestions carry the text as typed, so choosing one later submits that form.
+                string t_t = sender.Text;
 
                 // Empty text gives an empty list, which clears the suggestions.
                 if (t_t != "")
