@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
 
 using Windows.Foundation;
@@ -31,7 +30,7 @@ namespace IWB_Beta
             {
                 turl = "https://cn.bing.com/search?q=" + System.Web.HttpUtility.UrlEncode(turl);
             }
-            wbve.Source = new Uri(@turl);
+            wbve.Source = new Uri(turl);
         }
 
         private void deb(string val)
@@ -159,7 +158,7 @@ namespace IWB_Beta
             // The bar is set here as well as in Web_Load so it starts moving as soon as the query
             // is submitted.
             pgb.IsIndeterminate = true;
-            wbve.Source = new Uri(@turl);
+            wbve.Source = new Uri(turl);
         }
 
         private void Web_Load(WebView sender, WebViewNavigationStartingEventArgs args)
