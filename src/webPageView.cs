@@ -35,7 +35,7 @@ namespace IWB_Beta
 
         private void deb(string val)
         {
-            ContentDialog noWifiDialog = new ContentDialog
+            ContentDialog dialog = new ContentDialog
             {
                 Title = "debug",
                 Content = val,
@@ -43,7 +43,7 @@ namespace IWB_Beta
                 FullSizeDesired = false
             };
 
-            _ = noWifiDialog.ShowAsync();
+            _ = dialog.ShowAsync();
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace IWB_Beta
         /// </summary>
         private void tip(string val, string tit = "提示", string clt = "确定")
         {
-            ContentDialog noWifiDialog = new ContentDialog
+            ContentDialog dialog = new ContentDialog
             {
                 Title = tit,
                 Content = val,
@@ -62,12 +62,12 @@ namespace IWB_Beta
 
             // The returned operation is discarded, so the handler returns without waiting for the
             // dialog to close.
-            _ = noWifiDialog.ShowAsync();
+            _ = dialog.ShowAsync();
         }
 
         private void err(string val, string tit = "错误", string clt = "确定")
         {
-            ContentDialog noWifiDialog = new ContentDialog
+            ContentDialog dialog = new ContentDialog
             {
                 Title = tit,
                 Content = val,
@@ -75,7 +75,7 @@ namespace IWB_Beta
                 FullSizeDesired = false
             };
 
-            _ = noWifiDialog.ShowAsync();
+            _ = dialog.ShowAsync();
         }
 
         private bool Priv_IsUriVal(string str)
@@ -108,17 +108,17 @@ namespace IWB_Beta
                 List<string> suggestions = new List<string>();
 
                 // Suggestions carry the text as typed, so choosing one later submits that form.
-                string t_t = sender.Text;
+                string text = sender.Text;
 
                 // Empty text gives an empty list, which clears the suggestions.
-                if (t_t != "")
+                if (text != "")
                 {
-                    if (Priv_IsUriVal(t_t))
+                    if (Priv_IsUriVal(text))
                     {
-                        suggestions.Add("访问：" + t_t);
+                        suggestions.Add("访问：" + text);
                     }
 
-                    suggestions.Add("搜索：" + t_t);
+                    suggestions.Add("搜索：" + text);
                 }
 
                 sender.ItemsSource = suggestions;
@@ -226,7 +226,7 @@ namespace IWB_Beta
 
         private void More_Inf(object sender, RoutedEventArgs e)
         {
-            ContentDialog noWifiDialog = new ContentDialog
+            ContentDialog dialog = new ContentDialog
             {
                 Title = "关于 IWB 浏览器(Beta 0.4)",
                 Content = "作者：Example Studio\r\n内核：EdgeHTML\r\n最低支持版本：Windows10 1803\r\n发布时间：2022-07-24 20:40:00\r\n\r\n更新日志：\r\nBeta 0.4(20220724): 新增多标签页浏览\r\nBeta 0.3(20220710): 更新了搜索功能和图标\r\nBeta 0.2(20220708): 添加前进后退\r\nBeta 0.1(20220707): 首版",
@@ -234,7 +234,7 @@ namespace IWB_Beta
                 FullSizeDesired = false
             };
 
-            _ = noWifiDialog.ShowAsync();
+            _ = dialog.ShowAsync();
         }
 
         private void Web_But_Refr(object sender, RoutedEventArgs e)
